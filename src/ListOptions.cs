@@ -1,8 +1,8 @@
 /*
- * Option records for listing items and content. Each one turns a null filter into an empty
- * sequence, rejects null in its init setter, and adds its filters to the printed record text. Both
- * pass the fixed values 0 and 100 to ListOptions and expose a shared Default instance for callers
- * that need no filters.
+ * Option record for listing the items or assets of a content item. It turns a null content type
+ * filter into an empty sequence, rejects null in its init setter, and adds that filter to the
+ * printed record text. It passes the fixed values 0 and 100 to ListOptions and exposes a shared
+ * Default instance for callers that need no filters.
  */
 using System;
 using System.Collections.Generic;
@@ -18,7 +18,13 @@ public record ListItemsOptions(IEnumerable<string>? ContentTypes = null) : ListO
     /// </summary>
     private readonly IEnumerable<string> _contentTypes = ContentTypes ?? Enumerable.Empty<string>();
 
-    public static readonly ListItemsOptions Default = new ();
+    /// <summary>
+    /// The new modifier hides ListOptions.Default, so this Default is typed as ListItemsOptions.
+    /// Both flags start false.
+    /// </summary>
+    public new static readonly ListItemsOptions Default = new ();
+    public bool NonDeleted { get; set; }
+    public bool Deleted { get; set; }
 
     public IEnumerable<string> ContentTypes
     {
@@ -34,40 +40,6 @@ public record ListItemsOptions(IEnumerable<string>? ContentTypes = null) : ListO
             builder.Append(", ");
 
         builder.Append($"{nameof(ContentTypes)} = {ContentTypes}");
-        return true;
-    }
-}
-
-public record ListContentOptions(IEnumerable<string>? Locales = null, IEnumerable<Models.VersionStatus>? Statuses = null)
-    : ListOptions(0, 100)
-{
-    /// <summary>
-    /// ToArray copies the caller's sequence, so later changes to that sequence don't alter these
-    /// options.
-    /// </summary>
-    private string[] _locales = Locales?.ToArray() ?? Array.Empty<string>();
-    private Models.VersionStatus[] _statuses = Statuses?.ToArray() ?? Array.Empty<Models.VersionStatus>();
-
-    public static readonly ListContentOptions Default = new ();
-
-    public IEnumerable<string> Locales
-    {
-        get => _locales;
-        init => _locales = value?.ToArray() ?? throw new ArgumentNullException(nameof(value));
-    }
-
-    public IEnumerable<Models.VersionStatus> Statuses
-    {
-        get => _statuses;
-        init => _statuses = value?.ToArray() ?? throw new ArgumentNullException(nameof(value));
-    }
-
-    protected override bool PrintMembers(StringBuilder builder)
-    {
-        if (base.PrintMembers(builder))
-            builder.Append(", ");
-
-        builder.Append($"{nameof(Locales)} = {Locales}, {nameof(Statuses)} = {Statuses}");
         return true;
     }
 }

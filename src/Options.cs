@@ -69,11 +69,6 @@ public record ListContentOptions : ListOptions
     public IEnumerable<VersionStatus>? Statuses { get; set; } = new[] { VersionStatus.Published };
 }
 
-public record UpdateContentMetadataOptions
-{
-    public static readonly UpdateContentMetadataOptions Default = new();
-}
-
 public record GetContentMetadataOptions
 {
     public static readonly GetContentMetadataOptions Default = new();
@@ -97,43 +92,11 @@ public record CreateContentOptions
     public bool SkipValidation { get; init; }
 }
 
-public record UpdateContentStatusOptions
-{
-    /// <summary>
-    /// The cast selects the DateTimeOffset? constructor, because inside this type a bare null would
-    /// also fit the record's copy constructor.
-    /// </summary>
-    public static readonly UpdateContentStatusOptions Default = new((DateTimeOffset?)null);
-    public UpdateContentStatusOptions(DateTimeOffset? delayPublishUntil) => DelayPublishUntil = delayPublishUntil;
-    public DateTimeOffset? DelayPublishUntil { get; init; }
-}
-
-public record UpdateVersionOptions
-{
-    public static readonly UpdateVersionOptions Default = new();
-}
-
-public record UndeleteContentOptions
-{
-    public static readonly UndeleteContentOptions Default = new();
-}
-
 public record DeleteContentOptions
 {
     public static readonly DeleteContentOptions Default = new();
 
     public bool Permanent { get; init; }
-}
-
-public record ListItemsOptions : ListOptions
-{
-    /// <summary>
-    /// The new modifier hides ListOptions.Default, so this Default is typed as ListItemsOptions.
-    /// Both flags start false.
-    /// </summary>
-    public new static readonly ListItemsOptions Default = new();
-    public bool NonDeleted { get; set; }
-    public bool Deleted { get; set; }
 }
 
 public record CopyContentOptions
