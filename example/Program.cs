@@ -36,8 +36,6 @@ var draft = await content.CreateAsync(new ContentItem
     Properties = { ["title"] = "Hello, world", ["rating"] = "5" },
 });
 var published = await content.PublishAsync(new ContentReference(draft.Key, draft.Locale));
-await workspaces.CreateAsync(new Workspace { Key = "front", DisplayName = "Front page" });
-await workspaceItems.CreateAsync("front", new WorkspaceItem(new ContentReference(published.Key, published.Locale)));
 
 Console.WriteLine($"{published.DisplayName} ({published.Key}, {published.Locale}, version {published.Version}): {published.Status}");
 foreach (var (name, value) in published.Properties)
